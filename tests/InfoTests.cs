@@ -42,7 +42,7 @@ namespace Lanvoza.Tests
             Directory.CreateDirectory(MessageBoard.School.InfoPath);
             File.WriteAllText(MessageBoard.School.InfoPath + "terms.pdf", "term dates");
             ImportItem("A", 1, "Term dates", InfoContent.Document, "terms.pdf", 1, 5);
-            ImportItem("A", 2, "Website", InfoContent.Link, "http://127.0.0.1:9/", 2, 5);
+            ImportItem("A", 2, "Website", InfoContent.Link, "http://school.example/", 2, 5);
             string local = FileManager.InfoPath() + "terms.pdf";
             Assert.Equal("term dates", File.ReadAllText(local));
 
