@@ -51,10 +51,7 @@ namespace Lanvoza.Core
 
         public void DeleteRecord(int id, string table)
         {
-            IDataStatement statement = CreateStatement(string.Format("delete from {0} where ID = ?", table));
-            statement.AddParameterWithInt(id);
-            statement.ExecuteNonQuery();
-            statement.Close();
+            DeleteRecord(id.ToString(), table);
         }
 
         public int ExecuteValue(string sql)
