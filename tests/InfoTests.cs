@@ -42,7 +42,7 @@ namespace Lanvoza.Tests
             Directory.CreateDirectory(MessageBoard.School.InfoPath);
             File.WriteAllText(MessageBoard.School.InfoPath + "terms.pdf", "term dates");
             ImportItem("A", 1, "Term dates", InfoContent.Document, "terms.pdf", 1, 5);
-            ImportItem("A", 2, "Website", InfoContent.Link, "http://school.example/", 2, 5);
+            ImportItem("A", 0, "Website", InfoContent.Link, "http://school.example/", 2, 5);
             string local = FileManager.InfoPath() + "terms.pdf";
             Assert.Equal("term dates", File.ReadAllText(local));
 
@@ -52,6 +52,11 @@ namespace Lanvoza.Tests
             InfoList item = new InfoList();
             item.LoadData(1);
             Assert.Equal("Term dates 2027", item.Caption);
+
+            ImportItem("D", 1, null, InfoContent.Link, null, 0, 0);
+            item.LoadData(0);
+            Assert.Equal("Website", item.Caption);
+            Assert.Equal(1, MessageBoard.DataManager.ExecuteValue("select count(*) from tblInfoList"));
         }
 
         [Fact]

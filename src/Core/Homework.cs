@@ -227,7 +227,10 @@ namespace Lanvoza.Core
                 {
                     throw e;
                 }
-                statement.Close();
+                finally
+                {
+                    statement.Close();
+                }
                 IsNew = false;
                 SaveState();
             }

@@ -93,7 +93,10 @@ namespace Lanvoza.Core
                 {
                     throw(new Exception(e.Message));
                 }
-                statement.Close();
+                finally
+                {
+                    statement.Close();
+                }
                 IsNew = false;
             }
         }
@@ -109,7 +112,10 @@ namespace Lanvoza.Core
             string documentFile;
 
             if (action == "D")
+            {
                 dataManager.DeleteRecord(jsonID, "tblInfoList");
+                return;
+            }
             else
             {
                 this.IsNew = (action == "A");

@@ -108,7 +108,10 @@ namespace Lanvoza.Core
                 {
                     throw new Exception(e.Message);
                 }
-                statement.Close();
+                finally
+                {
+                    statement.Close();
+                }
                 IsNew = false;
                 SaveState();
             }

@@ -84,7 +84,7 @@ namespace Lanvoza.Core
                 sb.Append("update tblKids set");
                 sb.Append("  SchoolIdentifier = ?,FirstName = ?,LastName = ?,PreferredName = ?,");
                 sb.Append("  ParentUserKey = ?,ParentPassword = ?,ParentPIN = ?,ADPassword = ?,GuardianKey = ?");
-                sb.Append("  where ID = ?");
+                sb.Append("  where ID = ? and SchoolIdentifier = ?");
             }
             statement = dataManager.CreateStatement(sb.ToString());
             if (statement != null)
@@ -101,7 +101,10 @@ namespace Lanvoza.Core
                 statement.AddParameterWithString(ADPassword);
                 statement.AddParameterWithString(GuardianKey);
                 if (!this.IsNew)
+                {
                     statement.AddParameterWithInt(this.ID);
+                    statement.AddParameterWithString(SchoolIdentifier);
+                }
                 statement.ExecuteNonQuery();
                 statement.Close();
                 IsNew = false;
