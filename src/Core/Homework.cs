@@ -379,7 +379,7 @@ namespace Lanvoza.Core
             IDataStatement statement;
             Homework homework;
             string ID;
-            string sqlQry = string.Format("select ID from tblHomework where InSync != 1");
+            string sqlQry = "select ID from tblHomework where InSync != 1";
 
             statement = theDB.CreateStatement(sqlQry);
             if (statement != null)

@@ -168,7 +168,7 @@ namespace Lanvoza.Core
             IDataStatement statement;
             Journal journal;
             DateTime ForDate;
-            string sqlQry = string.Format("select ForDate from tblJournal where InSync != 1");
+            string sqlQry = "select ForDate from tblJournal where InSync != 1";
 
             statement = theDB.CreateStatement(sqlQry);
             if (statement != null)

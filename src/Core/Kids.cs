@@ -134,7 +134,7 @@ namespace Lanvoza.Core
         private bool IsNewStudent()
         {
             bool isNew = true;
-            string sql = string.Format("select ID from tblKids where ID = ? and SchoolIdentifier = ?");
+            string sql = "select ID from tblKids where ID = ? and SchoolIdentifier = ?";
             IDataStatement statement = dataManager.CreateStatement(sql);
 
             statement.AddParameterWithInt(ID);
