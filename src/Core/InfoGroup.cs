@@ -119,7 +119,7 @@ namespace Lanvoza.Core
             {
                 statement.Open();
                 if (statement.ReadRow()) groupID = statement.ColumnInt(0);
-                        statement.Close();
+                statement.Close();
             }
             return (groupID);
         }
