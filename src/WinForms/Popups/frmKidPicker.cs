@@ -18,22 +18,22 @@ namespace Lanvoza.WinForms.Popups
         protected override void BuildList()
         {
             cellKid c = null;
-            var index = 1;
+            var top = 1;
             var which = 0;
             foreach (Kids k in Items)
             {
                 c = new cellKid();
                 c.StudentName = k.FullName;
                 c.SchoolName = k.SchoolIdentifier;
-                c.Location = new System.Drawing.Point(0, index);
+                c.Location = new System.Drawing.Point(0, top);
                 // Tag holds the zero-based list position as text.
                 c.Tag = which.ToString();
                 c.ItemClicked += new ItemClickDelegate(item_clicked);
                 pnl.Controls.Add(c);
 
                 // Cells stack with a one-pixel gap; 30-pixel cells sit at 1, 32 and 63, leaving
-                // index at 94 for the panel height.
-                index = index + c.Height + 1;
+                // top at 94 for the panel height.
+                top = top + c.Height + 1;
                 which++;
             }
             // With no items c stays null, so the panel keeps its designer size.
@@ -41,7 +41,7 @@ namespace Lanvoza.WinForms.Popups
             {
                 _cellWidth = c.Width;
                 _cellHeight = c.Height;
-                pnl.Size = new System.Drawing.Size(c.Width, index);
+                pnl.Size = new System.Drawing.Size(c.Width, top);
             }
         }
 
